@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// This skins three quiz backgrounds from StileSfondo, using the same names and colours as the
+/// other menus.
+/// </summary>
+public class StyleAppQuiz : MonoBehaviour {
+
+
+	public GameObject sfondo1;
+	public GameObject sfondo2;
+	public GameObject sfondo3;
+
+	// Use this for initialization
+	void Start () {
+		string sSfondo="";
+		// This tint remains only when StileSfondo is outside 0–2, and then the sprite name is
+		// empty.
+		Color ColoreSfondo = new Color(1f,1f*0.9254902f,1f*0.80784315f,1f);
+		if (GlobalGen.instance.StileSfondo==0)
+		{ 
+			sSfondo="wood-pattern";
+			ColoreSfondo = new Color(1f,1f*0.9254902f,1f*0.80784315f,1f);
+		}
+		
+		if (GlobalGen.instance.StileSfondo==1)
+		{ 
+			sSfondo="sfo_silver_senza";
+			ColoreSfondo = new Color(1f,1f,1f,1f);
+		}
+		
+		if (GlobalGen.instance.StileSfondo==2)
+		{ 
+			sSfondo="pelle-bianca";
+			ColoreSfondo = new Color(1f,1f,1f,1f);
+		}
+		sfondo1.GetComponent<UISprite>().spriteName =sSfondo;
+		sfondo1.GetComponent<UISprite>().color =ColoreSfondo;
+		sfondo2.GetComponent<UISprite>().spriteName =sSfondo;
+		sfondo2.GetComponent<UISprite>().color =ColoreSfondo;
+		sfondo3.GetComponent<UISprite>().spriteName =sSfondo;
+		sfondo3.GetComponent<UISprite>().color =ColoreSfondo;
+	}
+}
