@@ -169,7 +169,7 @@ public class MenuManuale : MonoBehaviour
                             {
                                 child.GetChild(1).GetComponent<UILabel>().color = new Color((298.0f / 255.0f), (0.0f / 255.0f), (0.0f / 255.0f), (255.0f / 255.0f));
                             }
-                            child.GetChild(1).GetComponent<UILabel>().text = (100.00 - System.Math.Round(StatMyList[i].percErrori, 2) * 100.0).ToString() + "%";
+                            child.GetChild(1).GetComponent<UILabel>().text = (100.00 - System.Math.Round(StatMyList[i].percErrori, 2) * 100.0).ToString("G15") + "%";
                         }
                         break;
                     }
@@ -370,7 +370,7 @@ public class MenuManuale : MonoBehaviour
         // A purchased copy without a licence must have been activated once before topics can be
         // opened, unless activation is switched off. Otherwise a message with only the OK button
         // enabled is shown.
-        if (GlobalGen.instance.VersioneApp == GlobalGen.POSSIBILITA.COMPERATA_SENZA_LICENZA
+        if (GlobalGen.instance.VersioneApp == VerApp.COMPERATA_SENZA_LICENZA
             && GlobalGen.instance.AppAttivata ==  false && GlobalGen.instance.SenzaAttivazione == false)
         {
             MessageBoxText.GetComponent<UILabel>().text = "Per Attivare questa Funzione è necessario connettersi all'Autoscuola almeno una Volta";

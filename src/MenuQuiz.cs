@@ -117,7 +117,7 @@ public class MenuQuiz : MonoBehaviour {
 							child.GetChild(1).GetComponent<UILabel> ().color = new Color(52f/255f, 188f/255f, 98f/255f, 255f/255f);
 						else
 							child.GetChild(1).GetComponent<UILabel> ().color = new Color(298f/255f, 0f, 0f, 255f/255f);
-						child.GetChild(1).GetComponent<UILabel> ().text = (100 - System.Math.Round(TotStat[i].percErrori, 2) * 100).ToString () + "%";
+						child.GetChild(1).GetComponent<UILabel> ().text = (100 - System.Math.Round(TotStat[i].percErrori, 2) * 100).ToString ("G15") + "%";
 					}
 					break;
 				}
@@ -143,7 +143,7 @@ public class MenuQuiz : MonoBehaviour {
 					PercentualeGruppoSba.GetComponent<UILabel> ().color = new Color(52f/255f, 188f/255f, 98f/255f, 255f/255f);
 				else
 					PercentualeGruppoSba.GetComponent<UILabel> ().color = new Color(298f/255f, 0f, 0f, 255f/255f);
-				PercentualeGruppoSba.GetComponent<UILabel>().text = (100 - System.Math.Round(TotStat[i].percErrori, 2)*100).ToString() + "%";
+				PercentualeGruppoSba.GetComponent<UILabel>().text = (100 - System.Math.Round(TotStat[i].percErrori, 2)*100).ToString("G15") + "%";
 				IdArgomentoPiuSba = TotStat[i].idargomento;
 				break;
 			}
@@ -159,7 +159,7 @@ public class MenuQuiz : MonoBehaviour {
 					PercentualeGruppoSba2.GetComponent<UILabel> ().color = new Color(52f/255f, 188f/255f, 98f/255f, 255f/255f);
 				else
 					PercentualeGruppoSba2.GetComponent<UILabel> ().color = new Color(298f/255f, 0f, 0f, 255f/255f);
-				PercentualeGruppoSba2.GetComponent<UILabel>().text = (100 - System.Math.Round(TotStat[i].percErrori, 2)*100).ToString() + "%";
+				PercentualeGruppoSba2.GetComponent<UILabel>().text = (100 - System.Math.Round(TotStat[i].percErrori, 2)*100).ToString("G15") + "%";
 				IdArgomentoPiuSba2 = TotStat[i].idargomento;
 				break;
 			}

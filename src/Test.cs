@@ -9,6 +9,7 @@ public class Test : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        StartSync();
     }
     
 	
