@@ -18,7 +18,6 @@ public static class Player
 	static readonly Dictionary<GameObject, string[]> seen = new Dictionary<GameObject, string[]>();
 	static readonly Dictionary<GameObject, string> lastPosition = new Dictionary<GameObject, string>();
 	static readonly string[] shown = { "", ": ", " text: ", " input: ", " toggle: ", " sprite: ", " colour: ", " texture: ", " position: " };
-	static int shownLoad;
 
 	public static int Main(string[] args)
 	{
@@ -29,6 +28,15 @@ public static class Player
 			return 2;
 		}
 		Setup("player/settings.txt", args.Where(a => a.Contains("=")));
+		foreach (string name in Engine.scenes.Keys.ToList())
+		{
+			Action build = Engine.scenes[name];
+			Engine.scenes[name] = () =>
+			{
+				Console.WriteLine("== " + name + " ==");
+				build();
+			};
+		}
 		BlockingCollection<string> typed = new BlockingCollection<string>();
 		Thread reader = new Thread(() =>
 		{
@@ -141,19 +149,16 @@ public static class Player
 		return all.FirstOrDefault(o => o.activeInHierarchy) ?? all.FirstOrDefault();
 	}
 
-	// Prints what changed since the last frame: a scene loaded, objects shown (+) or hidden (-), and the values they show.
+	// Prints what changed since the last frame: objects shown (+) or hidden (-), and the values they show.
 	public static void Report()
 	{
-		if (Engine.loadCount != shownLoad)
-		{
-			shownLoad = Engine.loadCount;
-			Console.WriteLine("== " + Engine.activeScene + " ==");
-		}
 		foreach (GameObject go in Engine.Objects)
 		{
 			string[] now = State(go), before;
-			if (!seen.TryGetValue(go, out before))
-				before = !go.activeInHierarchy ? now : now.Select((v, i) => i == 0 ? "on" : i == 4 && v != "" ? "off" : i == 8 ? "0,0,0" : "").ToArray();
+			if (!seen.TryGetValue(go, out before)) before = go.activeInHierarchy ? null : now;
+			// What a new object, or one just shown, shows is printed as it would be from a blank widget.
+			if (before == null || before[0] == "off" && now[0] == "on")
+				before = now.Select((v, i) => i == 0 ? (before == null ? "on" : "off") : i == 4 && v != "" ? "off" : i == 8 ? "0,0,0" : "").ToArray();
 			// A moving object is shown where it comes to rest.
 			string moving;
 			lastPosition.TryGetValue(go, out moving);

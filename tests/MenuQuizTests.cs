@@ -12,15 +12,15 @@ public class MenuQuizTests : Scena
 	[Fact]
 	public void ScoresColoursAndTopicsToRevise()
 	{
-		Sheet(0, 10, 10, 10, 5, 4, 3, 10, 9, 7, 4);
+		Sheet(0, 10, 10, 10, 5, 4, 3, 10, 9, 7, 4, 4, 2);
 		Play();
 		Do("Quiz");
-		Assert.Equal(new[] { "0%", "50%", "25%", "10%", "43%", "" }, new[] { "1", "2", "3", "4", "5", "6" }.Select(t => Score(t).text));
+		Assert.Equal(new[] { "0%", "50%", "25%", "10%", "43%", "50%", "" }, new[] { "1", "2", "3", "4", "5", "6", "7" }.Select(t => Score(t).text));
 		Assert.Equal(new[] { true, false, false, true, false }, new[] { "1", "2", "3", "4", "5" }.Select(t => Green(Score(t))));
-		Assert.False(Obj("6").transform.GetChild(2).gameObject.activeSelf);
-		Assert.Equal(("Segnali di pericolo", "50%", "Segnali di precedenza", "43%"), (Label("TestoGruppoSba"), Label("PercentualeGruppoSba"), Label("TestoGruppoSba2"), Label("PercentualeGruppoSba2")));
+		Assert.False(Obj("7").transform.GetChild(2).gameObject.activeSelf);
+		Assert.Equal(("Segnali di pericolo", "50%", "Segnaletica orizzontale e segni sugli ostacoli", "50%"), (Label("TestoGruppoSba"), Label("PercentualeGruppoSba"), Label("TestoGruppoSba2"), Label("PercentualeGruppoSba2")));
 		var topics = Db().Table<ARGOMENTI>().ToList();
-		Assert.InRange(topics.First(a => a.testo == Label("TestoGruppoSvo"))._id, 6, 15);
+		Assert.InRange(topics.First(a => a.testo == Label("TestoGruppoSvo"))._id, 7, 15);
 		Assert.InRange(topics.First(a => a.testo == Label("TestoGruppoSvo2"))._id, 16, 25);
 	}
 

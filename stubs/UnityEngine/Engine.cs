@@ -80,8 +80,6 @@ namespace UnityEngine
 			frameCount++;
 		}
 
-		public static bool Busy { get { return coroutines.Count > 0; } }
-
 		static bool Live(MonoBehaviour b) { return b && b.enabled && b.gameObject.activeInHierarchy; }
 
 		internal static void Wake(MonoBehaviour b)
@@ -191,12 +189,10 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				coroutines.Remove(c);
-				c.done = true;
 				Report(e);
 				return;
 			}
 			coroutines.Remove(c);
-			c.done = true;
 		}
 	}
 
@@ -209,7 +205,6 @@ namespace UnityEngine
 		internal object wait;
 		internal int frame;
 		internal double until;
-		internal bool done;
 
 		internal bool Ready(bool endOfFrame)
 		{
@@ -217,7 +212,6 @@ namespace UnityEngine
 			if (endOfFrame || frame == Engine.frameCount) return false;
 			if (wait is WaitForSeconds) return Time.now >= until - 1e-6;
 			if (wait is WWW www) return www.isDone;
-			if (wait is Coroutine other) return other.done;
 			return true;
 		}
 	}

@@ -28,8 +28,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public override string ToString() { return name; }
-
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
 		public static void DestroyImmediate(Object obj) { Engine.Destroy(obj); }
@@ -79,8 +77,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; private set; }
-
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get; private set; }
 

@@ -133,7 +133,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
+	public enum RuntimePlatform { Android, IPhonePlayer }
 
 	public static class Application
 	{

@@ -16,7 +16,7 @@ namespace UnityEngine
 		static readonly List<Task> running = new List<Task>();
 		readonly Task request;
 
-		public readonly string url;
+		readonly string url;
 
 		public WWW(string url) : this(url, null) { }
 
