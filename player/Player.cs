@@ -114,15 +114,23 @@ public static class Player
 		return true;
 	}
 
+	// As a button would: a method that takes an object runs only through a button on screen that calls it on that
+	// object (the scenes' rows and toggles, and the rows the scripts make).
 	public static void Call(string name, string argument)
 	{
 		foreach (MonoBehaviour script in Engine.Objects.Where(o => o.transform.parent == null).SelectMany(o => o.GetComponentsInChildren<MonoBehaviour>()))
 		{
-			MethodInfo m = script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-				.FirstOrDefault(x => x.Name == name && !x.ContainsGenericParameters && x.DeclaringType.IsSubclassOf(typeof(MonoBehaviour)));
+			MethodInfo m = script.GetType().GetMethods().FirstOrDefault(x => x.Name == name && x.DeclaringType == script.GetType() && Scenes.screens.Contains(x.DeclaringType));
 			if (m == null) continue;
-			object[] values = m.GetParameters().Select(p => p.ParameterType == typeof(GameObject) ? Find(argument)
-				: p.ParameterType == typeof(bool) ? (object)(argument == "true") : argument).ToArray();
+			if (m.GetParameters().Any(p => p.ParameterType == typeof(GameObject)))
+			{
+				EventDelegate call = Engine.Objects.Where(o => o.activeInHierarchy && (argument == "" || o.name == argument || o.transform.parent && o.transform.parent.name == argument))
+					.Where(o => o.GetComponent<UIButton>()).SelectMany(o => o.GetComponent<UIButton>().onClick).LastOrDefault(d => d.methodName == name);
+				if (call != null) call.Execute();
+				else Console.WriteLine("? no button on screen calls " + name + " " + argument);
+				return;
+			}
+			object[] values = m.GetParameters().Select(p => p.ParameterType == typeof(bool) ? (object)(argument == "true") : argument).ToArray();
 			object result = m.Invoke(script, values);
 			if (m.ReturnType != typeof(void)) Console.WriteLine("= " + result);
 			return;
@@ -135,10 +143,10 @@ public static class Player
 	// A tap on the object: its buttons' listeners run, a toggle changes, and it gets the OnClick message.
 	public static void Tap(GameObject go)
 	{
+		if (go.GetComponent<UIToggle>()) go.GetComponent<UIToggle>().value = !go.GetComponent<UIToggle>().value;
 		if (go.GetComponent<Button>()) go.GetComponent<Button>().onClick.Invoke();
 		UIButton button = go.GetComponent<UIButton>();
 		if (button && button.isEnabled) foreach (EventDelegate d in button.onClick.ToList()) d.Execute();
-		if (go.GetComponent<UIToggle>()) go.GetComponent<UIToggle>().value = !go.GetComponent<UIToggle>().value;
 		go.SendMessage("OnClick");
 	}
 

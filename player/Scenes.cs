@@ -11,6 +11,9 @@ public static class Scenes
 {
 	static Dictionary<string, GameObject> named;
 
+	// The scripts whose public methods the scenes' buttons call.
+	public static readonly Type[] screens = { typeof(SplashScreen), typeof(Upgrade), typeof(MenuMain), typeof(MenuQuiz), typeof(MenuManuale), typeof(MenuUtility), typeof(Timer) };
+
 	public static void Register()
 	{
 		Engine.scenes["Splash"] = SplashScene;
@@ -48,7 +51,10 @@ public static class Scenes
 		Get("SchedeDaInviare").transform.parent = O("RiquadroSchede", null).transform;
 		Get("NumeroSchedeDaInviare").transform.parent = O("FumettoSchede", null).transform;
 		Get("MessageBoxText").AddComponent<ClickUILabel>();
-		Script<MenuMain>("ScriptPrincipali");
+		MenuMain menu = Script<MenuMain>("ScriptPrincipali");
+		Wire(menu.OggettoSuonoOn, menu, "SalvaImpostazioneAudio");
+		Wire(menu.OggettoVerAula, menu, "CambiaImpostazioneAula");
+		foreach (GameObject toggle in new[] { menu.OggettoSuonoOn, menu.OggettoVerAula, menu.ChkPrivacy }) Wire(toggle, menu, "EffettiSonori");
 		Script<StyleApp>("ScriptPrincipali");
 		Script<CaricaFotoPersonalizzazione>("ScriptPrincipali");
 		Script<Global>("ScriptPrincipali");
@@ -60,23 +66,28 @@ public static class Scenes
 		Begin();
 		foreach (string n in new[] { "LoginCAS", "LoginEmail", "LoginPassword" }) Get(n).AddComponent<UIInput>();
 		Get("OggettoSpuntaLogin").AddComponent<UIToggle>();
-		Topics(Get("PerArgomentoGrid"));
-		Script<MenuQuiz>("MenuQuiz");
+		Get("PerArgomentoGrid").transform.parent = Get("WindowPerArgomento").transform;
+		MenuQuiz menu = Script<MenuQuiz>("MenuQuiz");
+		Topics(menu.PerArgomentoGrid, menu, "EsamePerArgomento");
 		Script<StyleAppMenuQuiz>("MenuQuiz");
 	}
 
 	static void MenuGuidaScene()
 	{
 		Begin();
-		Topics(Get("ManualeGrid"));
 		Window("WindowPerArgomento", "ArgomentoGrid");
 		Window("WindowElenco", "ElencoGrid");
-		Get("TestoDettaglio").transform.parent = O("Scorrimento", Get("WindowDettaglio").transform, typeof(UIScrollView)).transform;
-		GameObject foto = Get("Foto");
-		W("Immagine", foto.transform);
-		for (int i = 1; i <= 5; i++) W("Etichetta", W("Miniatura" + i, foto.transform).transform);
+		Transform dettaglio = Get("WindowDettaglio").transform;
+		Get("TestoDettaglio").transform.parent = O("Scorrimento", dettaglio, typeof(UIScrollView)).transform;
+		foreach (string n in new[] { "TitoloDettaglio", "TestoFig", "Foto" }) Get(n).transform.parent = dettaglio;
 		named["Prefab00"] = Row("Prefab00", null);
-		Script<MenuManuale>("MenuManuale");
+		MenuManuale menu = Script<MenuManuale>("MenuManuale");
+		Topics(menu.ManualeGrid, menu, "CaricaPerArgomento");
+		W("Immagine", menu.Foto.transform);
+		for (int i = 1; i <= 5; i++) Wire(W("Miniatura" + i, menu.Foto.transform), menu, "CaricaImmagine");
+		foreach (Transform miniatura in menu.Foto.transform) W("Etichetta", miniatura);
+		Wire(W("Su", dettaglio), menu, "CaricaDettaglioUp");
+		Wire(W("Giu", dettaglio), menu, "CaricaDettaglioDown");
 		Script<StyleAppMenuGuida>("MenuManuale");
 	}
 
@@ -87,13 +98,15 @@ public static class Scenes
 		string[] voci = { "CalcoloPassaggio", "Passaggio di Proprieta'", "AlcolTest", "Alcol Test", "ListaAuto", "Lista Auto", "PuntiPatente", "Punti Patente", "PreventivoAss", "Preventivo Assicurazione", "BolloAuto", "Bollo Auto" };
 		for (int i = 0; i < voci.Length; i += 2) W("Testo", O(voci[i], grid.transform).transform).GetComponent<UILabel>().text = voci[i + 1];
 		Get("VerticalScrollTrucchiVid").AddComponent<UIScrollBar>();
+		Get("GridVideo").transform.parent = Get("MessageTrucchiVideo").transform;
+		MenuUtility menu = Script<MenuUtility>("MenuUtility");
 		for (int i = 0; i <= 20; i++)
 		{
-			GameObject voce = O(i.ToString(), Get("GridVideo").transform);
+			GameObject voce = W(i.ToString(), menu.GridVideo.transform);
 			W("Link", W("Titolo", voce.transform).transform);
+			Wire(voce, menu, "PulsantePremuto");
 			voce.SetActive(i < 6);
 		}
-		Script<MenuUtility>("MenuUtility");
 		Script<StyleAppUtility>("MenuUtility");
 	}
 
@@ -176,10 +189,23 @@ public static class Scenes
 		return row;
 	}
 
-	static void Topics(GameObject grid)
+	// The 25 topics' rows, each row's button calling the method on it.
+	static void Topics(GameObject grid, MonoBehaviour menu, string method)
 	{
 		grid.AddComponent<UIGrid>();
-		for (int i = 1; i <= 25; i++) Row(i.ToString(), grid.transform);
+		for (int i = 1; i <= 25; i++)
+		{
+			GameObject row = Row(i.ToString(), grid.transform);
+			Wire(row.transform.FindChild("Button").gameObject, menu, method, row);
+		}
+	}
+
+	// The button's click calls the script's method, on the object given or on the button itself.
+	static void Wire(GameObject button, MonoBehaviour script, string method, GameObject argument = null)
+	{
+		EventDelegate call = new EventDelegate(script, method);
+		if (call.parameters.Length > 0) call.parameters[0].obj = argument ?? button;
+		button.GetComponent<UIButton>().onClick.Add(call);
 	}
 
 	// A window with its title, and its list: a grid named as NGUI names it, in a scroll view beside a scroll bar.

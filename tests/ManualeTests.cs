@@ -37,6 +37,10 @@ public class ManualeTests : Scena
 		Do("CaricaPerArgomento 2");
 		Assert.Equal((true, false), (Shown("MessageBox"), Shown("WindowPerArgomento")));
 		Assert.StartsWith("Per Attivare questa Funzione", Label("MessageBoxText"));
+		Do("CaricaElenco 3");
+		Do("AggiornaDatabaseRemoto");
+		Assert.Equal((false, 0), (Shown("WindowElenco"), menu.ElencoGrid.transform.childCount));
+		Assert.Contains("? no button on screen calls CaricaElenco 3\n? nothing here is called AggiornaDatabaseRemoto\n", Out);
 		Do("key Escape", 2);
 		Assert.Equal(("Main", false), (Engine.activeScene, AdsManager.instance.bannerShown));
 	}

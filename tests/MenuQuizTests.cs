@@ -37,6 +37,7 @@ public class MenuQuizTests : Scena
 	{
 		Play();
 		Do("Quiz");
+		Do("PerArgomento");
 		foreach (string start in new[] { "SimulazioneEsame", "ArgomentoPiuSbagliato", "ArgomentoPiuSbagliato2", "ArgomentoDaSvolgere", "ArgomentoDaSvolgere2", "EsamePerArgomento 7" })
 		{
 			Do("MessaggioOk", 30);

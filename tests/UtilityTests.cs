@@ -13,11 +13,13 @@ public class UtilityTests : Scena
 		Play();
 		Do("Utility", 2);
 		Assert.True(AdsManager.instance.bannerShown);
-		foreach (string link in new[] { "BolloAuto", "PassaggioProprieta", "Alcoltest", "PuntiPatente", "PreventivoAssicurazioni", "PulsantePremuto 3" }) Do(link);
-		Assert.Contains(string.Join("\n", new[] { "LinkUtility/BolloAuto.php", "LinkUtility/PassaggioProprieta.php", "LinkUtility/AlcolTest.php", "LinkUtility/PuntiPatente.php", "LinkUtility/PreventivoAssicurazioni.php", "LinkTutorial/VTutorial3.php" }
-			.Select(p => "[url] http://www.app-links.example/TuaAppScuolaGuida/" + p)), Out.Replace("[sound] SuonoChiudeScena, volume 0.8\n", ""));
+		foreach (string link in new[] { "BolloAuto", "PassaggioProprieta", "Alcoltest", "PuntiPatente", "PreventivoAssicurazioni" }) Do(link);
+		Assert.Contains(string.Join("\n", new[] { "BolloAuto", "PassaggioProprieta", "AlcolTest", "PuntiPatente", "PreventivoAssicurazioni" }
+			.Select(p => "[url] http://www.app-links.example/TuaAppScuolaGuida/LinkUtility/" + p + ".php")), Out);
 		Assert.False(Shown("20"));
 		Do("Video");
+		Do("PulsantePremuto 3");
+		Assert.Contains("[url] http://www.app-links.example/TuaAppScuolaGuida/LinkTutorial/VTutorial3.php\n", Out);
 		Transform video = Obj("GridVideo").transform;
 		Assert.Equal(21, video.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 		Assert.Equal(("Come frenare in discesa", "http://www.app-links.example/TuaAppScuolaGuida/LinkTutorial/VTutorial20.php"), (Caption("20"), video.GetChild(20).GetChild(0).GetChild(0).GetComponent<UILabel>().text));

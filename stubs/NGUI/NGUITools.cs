@@ -40,6 +40,8 @@ public class EventDelegate
 	readonly MethodInfo method;
 	public Parameter[] parameters;
 
+	public string methodName { get { return method.Name; } }
+
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		this.target = target;
