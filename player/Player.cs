@@ -164,9 +164,9 @@ public static class Player
 		{
 			string[] now = State(go), before;
 			if (!seen.TryGetValue(go, out before)) before = go.activeInHierarchy ? null : now;
-			// What a new object, or one just shown, shows is printed as it would be from a blank widget.
-			if (before == null || before[0] == "off" && now[0] == "on")
-				before = now.Select((v, i) => i == 0 ? (before == null ? "on" : "off") : i == 4 && v != "" ? "off" : i == 8 ? "0,0,0" : "").ToArray();
+			// What comes into view, new or shown with its window, is printed as it would be from a blank widget.
+			if (before == null || before[9] == "" && now[9] == "in view")
+				before = now.Select((v, i) => i == 0 ? (before == null ? "on" : before[0]) : i == 4 && v != "" ? "off" : i == 8 ? "0,0,0" : "").ToArray();
 			// A moving object is shown where it comes to rest.
 			string moving;
 			lastPosition.TryGetValue(go, out moving);
@@ -174,7 +174,7 @@ public static class Player
 			if (moving != now[8]) now[8] = before[8];
 			string where = go.transform.parent ? go.transform.parent.name + "/" + go.name : go.name;
 			if (before[0] != now[0]) Console.WriteLine((now[0] == "on" ? "+ " : "- ") + where);
-			for (int i = 1; i < now.Length; i++)
+			for (int i = 1; i < 9; i++)
 				if (before[i] != now[i]) Console.WriteLine(where + shown[i] + now[i].Replace("\n", "\\n"));
 			seen[go] = now;
 		}
@@ -202,7 +202,8 @@ public static class Player
 			sprite ? (sprite.spriteName + (sprite.color.ToString() == white ? "" : " " + sprite.color)).Trim() : "",
 			label && label.color.ToString() != white ? label.color.ToString() : "",
 			texture && texture.mainTexture ? texture.mainTexture.name : "",
-			string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", go.transform.position.x, go.transform.position.y, go.transform.position.z)
+			string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", go.transform.position.x, go.transform.position.y, go.transform.position.z),
+			go.activeInHierarchy ? "in view" : ""
 		};
 	}
 }
