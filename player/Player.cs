@@ -140,7 +140,7 @@ public static class Player
 		else Console.WriteLine("? nothing here is called " + name);
 	}
 
-	// A tap on the object: its buttons' listeners run, a toggle changes, and it gets the OnClick message.
+	// A tap on the object: a toggle changes, its buttons' listeners run, and it gets the OnClick message.
 	public static void Tap(GameObject go)
 	{
 		if (go.GetComponent<UIToggle>()) go.GetComponent<UIToggle>().value = !go.GetComponent<UIToggle>().value;

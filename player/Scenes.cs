@@ -84,8 +84,12 @@ public static class Scenes
 		MenuManuale menu = Script<MenuManuale>("MenuManuale");
 		Topics(menu.ManualeGrid, menu, "CaricaPerArgomento");
 		W("Immagine", menu.Foto.transform);
-		for (int i = 1; i <= 5; i++) Wire(W("Miniatura" + i, menu.Foto.transform), menu, "CaricaImmagine");
-		foreach (Transform miniatura in menu.Foto.transform) W("Etichetta", miniatura);
+		for (int i = 1; i <= 5; i++)
+		{
+			GameObject miniatura = W("Miniatura" + i, menu.Foto.transform);
+			W("Etichetta", miniatura.transform);
+			Wire(miniatura, menu, "CaricaImmagine");
+		}
 		Wire(W("Su", dettaglio), menu, "CaricaDettaglioUp");
 		Wire(W("Giu", dettaglio), menu, "CaricaDettaglioDown");
 		Script<StyleAppMenuGuida>("MenuManuale");
