@@ -1,8 +1,8 @@
 // Stand-in for Unity's WWW and WWWForm: a real HTTP request through .NET's client, which honours the http_proxy
-// setting. The engine lets each frame start only once the requests sent before it have been answered.
+// setting. The engine lets each frame start only once the requests sent before it have been answered, and only then
+// shows their results, so a request's state never changes while a script runs.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -13,8 +13,10 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-		static readonly List<Task> running = new List<Task>();
+		static readonly List<WWW> running = new List<WWW>();
 		readonly Task request;
+		string fetchedError;
+		byte[] fetchedBytes = new byte[0];
 
 		readonly string url;
 
@@ -25,10 +27,10 @@ namespace UnityEngine
 			this.url = url;
 			bytes = new byte[0];
 			request = Fetch(form);
-			lock (running) running.Add(request);
+			lock (running) running.Add(this);
 		}
 
-		public bool isDone { get { return request.IsCompleted; } }
+		public bool isDone { get; private set; }
 
 		public string error { get; private set; }
 
@@ -48,36 +50,32 @@ namespace UnityEngine
 				if (form != null) message.Content = new FormUrlEncodedContent(form.fields);
 				using (HttpResponseMessage response = await client.SendAsync(message, HttpCompletionOption.ResponseHeadersRead))
 				{
-					if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
-					long length = response.Content.Headers.ContentLength ?? 0;
-					MemoryStream body = new MemoryStream();
-					Stream stream = await response.Content.ReadAsStreamAsync();
-					byte[] buffer = new byte[8192];
-					int read;
-					while ((read = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0)
-					{
-						body.Write(buffer, 0, read);
-						if (length > 0) progress = (float)body.Length / length;
-					}
-					bytes = body.ToArray();
+					if (!response.IsSuccessStatusCode) fetchedError = (int)response.StatusCode + " " + response.ReasonPhrase;
+					fetchedBytes = await response.Content.ReadAsByteArrayAsync();
 				}
 			}
 			catch (Exception e)
 			{
-				error = e.Message;
+				fetchedError = e.Message;
 			}
-			progress = 1f;
 		}
 
 		internal static void WaitAll()
 		{
-			Task[] sent;
+			WWW[] sent;
 			lock (running)
 			{
 				sent = running.ToArray();
 				running.Clear();
 			}
-			Task.WaitAll(sent);
+			foreach (WWW www in sent)
+			{
+				www.request.Wait();
+				www.error = www.fetchedError;
+				www.bytes = www.fetchedBytes;
+				www.progress = 1f;
+				www.isDone = true;
+			}
 		}
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
