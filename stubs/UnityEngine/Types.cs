@@ -1,6 +1,7 @@
 // Stand-in for the rest of the Unity engine the app's scripts call: values, assets, settings, input and time. The
 // host sets what a device or a build would give (folders, bundle identifier, version, platform, screen size).
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -78,7 +79,7 @@ namespace UnityEngine
 			if (file.EndsWith(".png"))
 			{
 				byte[] png = File.ReadAllBytes(file);
-				asset = new Texture2D { width = BigEndian(png, 16), height = BigEndian(png, 20) };
+				asset = new Texture2D { width = BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)), height = BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)) };
 			}
 			else asset = new TextAsset { text = File.ReadAllText(file) };
 			asset.name = Path.GetFileName(path);
@@ -86,8 +87,6 @@ namespace UnityEngine
 		}
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
-		static int BigEndian(byte[] b, int i) { return b[i] << 24 | b[i + 1] << 16 | b[i + 2] << 8 | b[i + 3]; }
 	}
 
 	// Kept in a file in the persistent folder, so that a new run remembers them.
@@ -155,8 +154,8 @@ namespace UnityEngine
 			using (ZLibStream z = new ZLibStream(pixels, CompressionLevel.Fastest, true))
 				for (int y = 0; y < height; y++) z.Write(row, 0, row.Length);
 			byte[] header = new byte[13];
-			BigEndian(header, 0, width);
-			BigEndian(header, 4, height);
+			BinaryPrimitives.WriteInt32BigEndian(header, width);
+			BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
 			header[8] = 8;
 			string path = Path.Combine(persistentDataPath, filename);
 			using (FileStream f = File.Create(path))
@@ -169,12 +168,10 @@ namespace UnityEngine
 			Debug.Log("Screenshot " + path);
 		}
 
-		static void BigEndian(byte[] b, int i, int v) { b[i] = (byte)(v >> 24); b[i + 1] = (byte)(v >> 16); b[i + 2] = (byte)(v >> 8); b[i + 3] = (byte)v; }
-
 		static void Chunk(Stream s, string type, byte[] data)
 		{
 			byte[] head = new byte[8];
-			BigEndian(head, 0, data.Length);
+			BinaryPrimitives.WriteInt32BigEndian(head, data.Length);
 			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
 			uint crc = 0xFFFFFFFF;
 			foreach (byte b in head.Skip(4).Concat(data))
@@ -183,7 +180,7 @@ namespace UnityEngine
 				for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
 			}
 			byte[] tail = new byte[4];
-			BigEndian(tail, 0, (int)~crc);
+			BinaryPrimitives.WriteUInt32BigEndian(tail, ~crc);
 			s.Write(head);
 			s.Write(data);
 			s.Write(tail);

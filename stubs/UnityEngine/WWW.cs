@@ -48,7 +48,7 @@ namespace UnityEngine
 			{
 				HttpRequestMessage message = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
 				if (form != null) message.Content = new FormUrlEncodedContent(form.fields);
-				using (HttpResponseMessage response = await client.SendAsync(message, HttpCompletionOption.ResponseHeadersRead))
+				using (HttpResponseMessage response = await client.SendAsync(message))
 				{
 					if (!response.IsSuccessStatusCode) fetchedError = (int)response.StatusCode + " " + response.ReasonPhrase;
 					fetchedBytes = await response.Content.ReadAsByteArrayAsync();
