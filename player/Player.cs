@@ -96,7 +96,10 @@ public static class Player
 				case "": break;
 				case "quit": return false;
 				case "wait": waitUntil = Time.time + double.Parse(rest, CultureInfo.InvariantCulture); break;
-				case "key": Engine.Press(rest); break;
+				case "key":
+					string[] key = rest.Split(' ');
+					Engine.Press(key[0], key.Length > 1 ? int.Parse(key[1]) : 1);
+					break;
 				case "type":
 					string[] field = rest.Split(new[] { ' ' }, 2);
 					string text = field.Length > 1 ? field[1] : "";

@@ -20,4 +20,9 @@ public class ButtonReloadScene : ButtonBase
     void OnVideoInterstitialClosed()
     {
     }
+
+    void OnDestroy()
+    {
+        AdsManager.OnVideoInterstitialClosed -= OnVideoInterstitialClosed;
+    }
 }

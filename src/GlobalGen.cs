@@ -102,15 +102,15 @@ public class GlobalGen : MonoBehaviour {
 	
 		// Keeps this object alive across scene loads so the settings survive scene changes.
 		DontDestroyOnLoad (gameObject);
-		// The first copy to wake becomes the shared instance; any later copy removes its own
-		// component and leaves the first one in place.
+		// The first copy to wake becomes the shared instance; any later copy is destroyed with its
+		// object and leaves the first one in place.
 		if (instance == null) 
 		{ 
 			instance = this; 
 		}  
 		else if (instance != this) 
 		{
-			Destroy (this);    
+			Destroy (gameObject);    
 		}
 
 	}

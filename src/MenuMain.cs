@@ -624,7 +624,7 @@ public class MenuMain : MonoBehaviour
 
     public void PrenotazioneGuide()
     {
-		Application.OpenURL("http://www.garberex.it/TuaAppScuolaGuida/LinkUtility/AppuntamentiDaApp.php?LoginCAS="+GlobalGen.instance.CodiceAutoscula+"&LoginEmail="+GlobalGen.instance.LoginRemota+"&LoginPassword="+GlobalGen.instance.PasswordRemota);
+		Application.OpenURL("http://www.garberex.it/TuaAppScuolaGuida/LinkUtility/AppuntamentiDaApp.php?LoginCAS="+Uri.EscapeDataString(GlobalGen.instance.CodiceAutoscula)+"&LoginEmail="+Uri.EscapeDataString(GlobalGen.instance.LoginRemota)+"&LoginPassword="+Uri.EscapeDataString(GlobalGen.instance.PasswordRemota));
 	}
 	
 	public static bool isInternetAvailable ()
@@ -883,7 +883,7 @@ public class MenuMain : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Escape))
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				if(NGUITools.GetActive(MessageChiSiamo))
 				{

@@ -408,7 +408,7 @@ public class MenuManuale : MonoBehaviour
             {
                 // sn1 is left-padded with zeros to three characters to build the resource name:
                 // "7" becomes "img007".
-                var tex = (Texture2D)Resources.Load("Img/Quiz/img" + new string('0', 3 - el.sn1.Length) + el.sn1, typeof(Texture2D));
+                var tex = (Texture2D)Resources.Load("Img/Quiz/img" + el.sn1.PadLeft(3, '0'), typeof(Texture2D));
                 obj.transform.GetChild(0).GetChild(0).GetComponent<UITexture>().mainTexture = tex;
             }
             else
@@ -736,7 +736,7 @@ public class MenuManuale : MonoBehaviour
         // when none is open.
         if (Application.platform == RuntimePlatform.Android)
         {
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 if (NGUITools.GetActive(WindowDettaglio) == true)
                 {

@@ -462,7 +462,7 @@ public class MenuQuiz : MonoBehaviour {
 		{
 			WWWForm form = new WWWForm();
 			LoginEmail.GetComponent<UIInput>().value = LoginEmail.GetComponent<UIInput>().value.Trim ();
-			form.AddField("cas_da_passare", LoginCAS.GetComponent<UIInput>().value.Remove(0,3));
+			form.AddField("cas_da_passare", LoginCAS.GetComponent<UIInput>().value.Remove(0,System.Math.Min(3, LoginCAS.GetComponent<UIInput>().value.Length)));
 			form.AddField("login_da_passare", LoginEmail.GetComponent<UIInput>().value);
 			form.AddField("pwd_da_passare", LoginPassword.GetComponent<UIInput>().value);
 			WWW download = new WWW("http://www.quizserver.example/TuaAppScuolaGuida/AreaRiservata/test-dati-tua-app-scuola-guida741.php", form);
@@ -570,7 +570,7 @@ public class MenuQuiz : MonoBehaviour {
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Escape)) 
+			if (Input.GetKeyDown(KeyCode.Escape)) 
 			{
 				if (NGUITools.GetActive(WindowPerArgomento))
 				{

@@ -310,7 +310,7 @@ public class MenuUtility : MonoBehaviour {
 			string body = string.Empty;
 			
 			// The body is empty, so the mail opens with only the recipient and subject filled in.
-			Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
+			Application.OpenURL("mailto:" + email + "?subject=" + Uri.EscapeDataString(subject) + "&body=" + body);
 		}
 		else
 		{
@@ -386,9 +386,7 @@ public class MenuUtility : MonoBehaviour {
 		{
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				// GetKey is true on every frame the key is held, so Back can be called on several
-				// frames in a row.
-				if (Input.GetKey(KeyCode.Escape))
+				if (Input.GetKeyDown(KeyCode.Escape))
 				{
 					Back();
 				}

@@ -72,6 +72,7 @@ public class MenuMainTests : Scena
 		Do("SalvaImpostazioneAudio");
 		Do("type LoginCAS CAS123");
 		Do("type LoginEmail  allievo@example.com ");
+		Do("type LoginPassword a&b c");
 		Do("SalvaDatiConnessione");
 		Assert.Equal("Dati Salvati", Label("MessageBoxText"));
 		Do("OggettoVerAula");
@@ -83,7 +84,7 @@ public class MenuMainTests : Scena
 		Engine.Frame();
 		Assert.Equal(("CAS123", "allievo@example.com", true), (Obj("LoginCAS").GetComponent<UIInput>().value, Obj("LoginEmail").GetComponent<UIInput>().value, Obj("OggettoSuonoOn").GetComponent<UIToggle>().value));
 		Do("PrenotazioneGuide");
-		Assert.Contains("AppuntamentiDaApp.php?LoginCAS=CAS123&LoginEmail=allievo@example.com&LoginPassword=\n", Out);
+		Assert.Contains("AppuntamentiDaApp.php?LoginCAS=CAS123&LoginEmail=allievo%40example.com&LoginPassword=a%26b%20c\n", Out);
 	}
 
 	[Fact]

@@ -54,8 +54,7 @@ public class MenuQuizTests : Scena
 		Do("Quiz");
 		Do("PerArgomento");
 		Assert.True(Shown("WindowPerArgomento"));
-		Do("key Escape");
-		Run(0.5);
+		Do("key Escape 30", 30);
 		Assert.Equal(("MenuQuiz", false), (Engine.activeScene, Shown("WindowPerArgomento")));
 		AdsManager.instance.ShowBanner();
 		Do("key Escape", 2);

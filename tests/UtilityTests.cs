@@ -38,7 +38,7 @@ public class UtilityTests : Scena
 		Assert.Equal(("Auto Neopatentati", "Punti e Scadenza Patente", "ACI"), (Caption("CalcoloPassaggio"), Caption("AlcolTest"), Caption("PuntiPatente")));
 		Do("PuntiPatente");
 		Do("PreventivoAssicurazioni");
-		Assert.Contains("[url] http://www.aci.it\n[url] mailto:preventivi@broker-assicurazioni.example?subject=Richiesta Preventivo Assicurazione&body=\n", Out);
+		Assert.Contains("[url] http://www.aci.it\n[url] mailto:preventivi@broker-assicurazioni.example?subject=Richiesta%20Preventivo%20Assicurazione&body=\n", Out);
 		Engine.Reset();
 		Setup("bundleIdentifier=com.app.TuaAppScuolaGuidaPatenteWeb");
 		Play("MenuUtility");

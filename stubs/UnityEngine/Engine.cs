@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop, not a Unity API: the host (the console player, or a test) registers a
 // builder for each scene and runs frames; the engine loads scenes, sends the scripts' messages by name (Awake,
-// OnEnable, Start, Update, OnDisable, OnPostRender) and runs their coroutines in simulated time.
+// OnEnable, Start, Update, OnDisable, OnDestroy, OnPostRender) and runs their coroutines in simulated time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,14 +19,20 @@ namespace UnityEngine
 		public static bool throwErrors;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly HashSet<string> keys = new HashSet<string>();
+		// Each key held, with the frame it is let go at; a key is down only on its first frame.
+		internal static readonly Dictionary<string, int> keys = new Dictionary<string, int>();
+		internal static readonly HashSet<string> keysDown = new HashSet<string>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static string pendingScene;
 		static bool loading;
 
 		public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
 
-		public static void Press(string key) { keys.Add(key.ToLowerInvariant()); }
+		public static void Press(string key, int frames = 1)
+		{
+			keys[key.ToLowerInvariant()] = frameCount + frames;
+			keysDown.Add(key.ToLowerInvariant());
+		}
 
 		internal static void RequestLoad(string scene) { pendingScene = scene; }
 
@@ -56,6 +62,7 @@ namespace UnityEngine
 			foreach (GameObject go in Objects.Where(o => o.transform.parent == null)) Destroy(go);
 			coroutines.Clear();
 			keys.Clear();
+			keysDown.Clear();
 			pendingScene = null;
 			Time.now = 0;
 		}
@@ -75,7 +82,7 @@ namespace UnityEngine
 			Resume(false);
 			Resume(true);
 			foreach (MonoBehaviour b in live) if (Live(b)) Send(b, "OnPostRender");
-			keys.Clear();
+			keysDown.Clear();
 			Time.now += Time.deltaTime;
 			frameCount++;
 		}
@@ -112,11 +119,16 @@ namespace UnityEngine
 				if (go.activeInHierarchy) Activated(go, false);
 				go.transform.parent = null;
 				objects.Remove(go);
-				foreach (Component c in go.components) c.destroyed = true;
+				foreach (Component c in go.components)
+				{
+					if (c is MonoBehaviour b && b.awoken) Send(b, "OnDestroy");
+					c.destroyed = true;
+				}
 			}
 			else if (obj is Component c)
 			{
 				if (c is MonoBehaviour b && Live(b)) Send(b, "OnDisable");
+				if (c is MonoBehaviour m && m.awoken) Send(m, "OnDestroy");
 				c.gameObject.components.Remove(c);
 			}
 			obj.destroyed = true;

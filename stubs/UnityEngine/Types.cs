@@ -194,12 +194,14 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape }
 
-	// Keys the host presses last for one frame.
+	// Keys the host presses, held for one frame or more.
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key) { return Engine.keys.Contains(key.ToString().ToLowerInvariant()); }
+		public static bool GetKey(KeyCode key) { return Engine.keys.TryGetValue(key.ToString().ToLowerInvariant(), out int until) && Engine.frameCount < until; }
 
-		public static bool GetKeyDown(string name) { return Engine.keys.Contains(name.ToLowerInvariant()); }
+		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
+
+		public static bool GetKeyDown(string name) { return Engine.keysDown.Contains(name.ToLowerInvariant()); }
 	}
 
 	// Simulated time: every frame is the same step long.
