@@ -19,20 +19,15 @@ namespace UnityEngine
 		public static bool throwErrors;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		// Each key held, with the frame it is let go at; a key is down only on its first frame.
-		internal static readonly Dictionary<string, int> keys = new Dictionary<string, int>();
-		internal static readonly HashSet<string> keysDown = new HashSet<string>();
+		// Each key pressed, with the frame it goes down at and the frame it is let go at.
+		internal static readonly Dictionary<string, (int down, int up)> keys = new Dictionary<string, (int, int)>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static string pendingScene;
 		static bool loading;
 
 		public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
 
-		public static void Press(string key, int frames = 1)
-		{
-			keys[key.ToLowerInvariant()] = frameCount + frames;
-			keysDown.Add(key.ToLowerInvariant());
-		}
+		public static void Press(string key, int frames = 1) { keys[key.ToLowerInvariant()] = (frameCount, frameCount + frames); }
 
 		internal static void RequestLoad(string scene) { pendingScene = scene; }
 
@@ -62,7 +57,6 @@ namespace UnityEngine
 			foreach (GameObject go in Objects.Where(o => o.transform.parent == null)) Destroy(go);
 			coroutines.Clear();
 			keys.Clear();
-			keysDown.Clear();
 			pendingScene = null;
 			Time.now = 0;
 		}
@@ -82,7 +76,6 @@ namespace UnityEngine
 			Resume(false);
 			Resume(true);
 			foreach (MonoBehaviour b in live) if (Live(b)) Send(b, "OnPostRender");
-			keysDown.Clear();
 			Time.now += Time.deltaTime;
 			frameCount++;
 		}

@@ -197,11 +197,11 @@ namespace UnityEngine
 	// Keys the host presses, held for one frame or more.
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key) { return Engine.keys.TryGetValue(key.ToString().ToLowerInvariant(), out int until) && Engine.frameCount < until; }
+		public static bool GetKey(KeyCode key) { return Engine.keys.TryGetValue(key.ToString().ToLowerInvariant(), out var k) && Engine.frameCount < k.up; }
 
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
 
-		public static bool GetKeyDown(string name) { return Engine.keysDown.Contains(name.ToLowerInvariant()); }
+		public static bool GetKeyDown(string name) { return Engine.keys.TryGetValue(name.ToLowerInvariant(), out var k) && Engine.frameCount == k.down; }
 	}
 
 	// Simulated time: every frame is the same step long.
