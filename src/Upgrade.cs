@@ -37,7 +37,7 @@ public class Upgrade : MonoBehaviour
         StartCoroutine(aggiornaDatabase_e_settings());
     }
 
-    IEnumerator visualizzinRitardo()
+    IEnumerator visualizzaInRitardo()
     {
 
         yield return new WaitForSeconds(1);
@@ -54,7 +54,7 @@ public class Upgrade : MonoBehaviour
         string urlfile2 = "http://updates.example/UpgradeApp/TUA_APP_SCUOLA_GUIDA.XML";
 
         GlobalGen.instance.InAggiornamentoDB = true;
-        StartCoroutine("visualizzinRitardo");
+        StartCoroutine("visualizzaInRitardo");
         var www2 = new WWW(urlfile);
         while (!www2.isDone && GlobalGen.instance.InAggiornamentoDB)
         {
