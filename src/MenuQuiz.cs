@@ -64,8 +64,8 @@ public class MenuQuiz : MonoBehaviour {
 			NGUITools.SetActive(Clessidra, false);
 		}
 
-		var con = new Basedati ("basedati.db");
-		var stat = con.con.Query<STATISTICHE>("SELECT sum (domande01) as domande01, sum (esatte01)  as esatte01, sum (domande02) as domande02, sum (esatte02)  as esatte02, sum (domande03) as domande03, sum (esatte03)  as esatte03, sum (domande04) as domande04, sum (esatte04)  as esatte04, sum (domande05) as domande05, sum (esatte05)  as esatte05, sum (domande06) as domande06, sum (esatte06)  as esatte06, sum (domande07) as domande07, sum (esatte07)  as esatte07, sum (domande08) as domande08, sum (esatte08)  as esatte08, sum (domande09) as domande09, sum (esatte09)  as esatte09, sum (domande10) as domande10, sum (esatte10)  as esatte10, sum (domande11) as domande11, sum (esatte11)  as esatte11, sum (domande12) as domande12, sum (esatte12)  as esatte12, sum (domande13) as domande13, sum (esatte13)  as esatte13, sum (domande14) as domande14, sum (esatte14)  as esatte14, sum (domande15) as domande15, sum (esatte15)  as esatte15, sum (domande16) as domande16, sum (esatte16)  as esatte16, sum (domande17) as domande17, sum (esatte17)  as esatte17, sum (domande18) as domande18, sum (esatte18)  as esatte18, sum (domande19) as domande19, sum (esatte19)  as esatte19, sum (domande20) as domande20, sum (esatte20)  as esatte20, sum (domande21) as domande21, sum (esatte21)  as esatte21, sum (domande22) as domande22, sum (esatte22)  as esatte22, sum (domande23) as domande23, sum (esatte23)  as esatte23, sum (domande24) as domande24, sum (esatte24)  as esatte24, sum (domande25) as domande25, sum (esatte25)  as esatte25  FROM STATISTICHE");
+		var bd = new Basedati ("basedati.db");
+		var stat = bd.con.Query<STATISTICHE>("SELECT sum (domande01) as domande01, sum (esatte01)  as esatte01, sum (domande02) as domande02, sum (esatte02)  as esatte02, sum (domande03) as domande03, sum (esatte03)  as esatte03, sum (domande04) as domande04, sum (esatte04)  as esatte04, sum (domande05) as domande05, sum (esatte05)  as esatte05, sum (domande06) as domande06, sum (esatte06)  as esatte06, sum (domande07) as domande07, sum (esatte07)  as esatte07, sum (domande08) as domande08, sum (esatte08)  as esatte08, sum (domande09) as domande09, sum (esatte09)  as esatte09, sum (domande10) as domande10, sum (esatte10)  as esatte10, sum (domande11) as domande11, sum (esatte11)  as esatte11, sum (domande12) as domande12, sum (esatte12)  as esatte12, sum (domande13) as domande13, sum (esatte13)  as esatte13, sum (domande14) as domande14, sum (esatte14)  as esatte14, sum (domande15) as domande15, sum (esatte15)  as esatte15, sum (domande16) as domande16, sum (esatte16)  as esatte16, sum (domande17) as domande17, sum (esatte17)  as esatte17, sum (domande18) as domande18, sum (esatte18)  as esatte18, sum (domande19) as domande19, sum (esatte19)  as esatte19, sum (domande20) as domande20, sum (esatte20)  as esatte20, sum (domande21) as domande21, sum (esatte21)  as esatte21, sum (domande22) as domande22, sum (esatte22)  as esatte22, sum (domande23) as domande23, sum (esatte23)  as esatte23, sum (domande24) as domande24, sum (esatte24)  as esatte24, sum (domande25) as domande25, sum (esatte25)  as esatte25  FROM STATISTICHE");
 		var TotStat = new System.Collections.Generic.List<TotaliStatistiche>();
 		TotStat.Add(new TotaliStatistiche((float)stat[0].esatte01/(float)stat[0].domande01,stat[0].domande01,1));
 		TotStat.Add(new TotaliStatistiche((float)stat[0].esatte02/(float)stat[0].domande02,stat[0].domande02,2));
@@ -137,7 +137,7 @@ public class MenuQuiz : MonoBehaviour {
 			n ++;
 			if (!double.IsNaN(TotStat[i].percErrori))
 			{
-				var ARG = con.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[i].idargomento);					
+				var ARG = bd.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[i].idargomento);					
 				TestoGruppoSba.GetComponent<UILabel>().text = ARG[0].testo;
 				if (100 - System.Math.Round(TotStat[i].percErrori, 2)*100 <= 10)
 					PercentualeGruppoSba.GetComponent<UILabel> ().color = new Color(52f/255f, 188f/255f, 98f/255f, 255f/255f);
@@ -153,7 +153,7 @@ public class MenuQuiz : MonoBehaviour {
 		{	
 			if (!double.IsNaN(TotStat[i].percErrori))
 			{
-				var ARG = con.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[i].idargomento);					
+				var ARG = bd.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[i].idargomento);					
 				TestoGruppoSba2.GetComponent<UILabel>().text = ARG[0].testo;
 				if (100 - System.Math.Round(TotStat[i].percErrori, 2)*100 <= 10)
 					PercentualeGruppoSba2.GetComponent<UILabel> ().color = new Color(52f/255f, 188f/255f, 98f/255f, 255f/255f);
@@ -172,7 +172,7 @@ public class MenuQuiz : MonoBehaviour {
 		                    return c2.percErrori.CompareTo(c1.percErrori); 
 		                    return retval;
 	                 	});
-		var ARG1 = con.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[0].idargomento);					
+		var ARG1 = bd.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[0].idargomento);					
 
 		if (TotStat[0].idargomento<16)
 		{
@@ -182,7 +182,7 @@ public class MenuQuiz : MonoBehaviour {
 			{
 				if (TotStat[i].idargomento>15)
 				{
-					ARG1 = con.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[i].idargomento);					
+					ARG1 = bd.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[i].idargomento);					
 					TestoGruppoSvo2.GetComponent<UILabel>().text = ARG1[0].testo;
 					IdArgomentodaSvo2 = TotStat[i].idargomento;
 					break;
@@ -197,7 +197,7 @@ public class MenuQuiz : MonoBehaviour {
 			{
 				if (TotStat[i].idargomento<16)
 				{
-					ARG1 = con.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[i].idargomento);					
+					ARG1 = bd.con.Query<ARGOMENTI>("SELECT _id, Testo from ARGOMENTI WHERE _id =?", TotStat[i].idargomento);					
 					TestoGruppoSvo.GetComponent<UILabel>().text = ARG1[0].testo;	
 					IdArgomentodaSvo = TotStat[i].idargomento;
 					break;
@@ -206,7 +206,7 @@ public class MenuQuiz : MonoBehaviour {
 		}
 		
 		
-		ARG1 = con.con.Query<ARGOMENTI>("SELECT _id, testo_breve, img from ARGOMENTI order by _id");					
+		ARG1 = bd.con.Query<ARGOMENTI>("SELECT _id, testo_breve, img from ARGOMENTI order by _id");					
 		foreach (var oggetto in ARG1)
 		{
 			foreach(Transform child in PerArgomentoGrid.transform)

@@ -358,8 +358,8 @@ public class MenuUtility : MonoBehaviour {
 		        {
 		            // Only success status codes have their body read. Otherwise html stays empty
 		            // and the caller sees no connection.
-		            bool is200 = (int)resp.StatusCode >= 200 && (int)resp.StatusCode < 299;
-		            if (is200)
+		            bool isSuccess = (int)resp.StatusCode >= 200 && (int)resp.StatusCode < 299;
+		            if (isSuccess)
 		            {
 		                using (StreamReader sr = new StreamReader(resp.GetResponseStream()))
 		                {

@@ -22,9 +22,9 @@ public class Test : MonoBehaviour
 
 
         // this is a normal query
-        IEnumerable<ARGOMENTI> cars = sqlcomando.con.Table<ARGOMENTI>();
+        IEnumerable<ARGOMENTI> argomenti = sqlcomando.con.Table<ARGOMENTI>();
 		// Table<T> is lazy, so the rows are read from the database during this loop.
-		foreach (ARGOMENTI element in cars)
+		foreach (ARGOMENTI element in argomenti)
 		{
 			print (element._id + " " + element.testo);
 			
