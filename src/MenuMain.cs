@@ -177,7 +177,7 @@ public class MenuMain : MonoBehaviour
 		}
 		
 		string txt = LeggiString("Personalizzazione/Telefono");
-		char delimiter= char.Parse(";"); 
+		char delimiter= ';'; 
 		string[] words = txt.Split(delimiter); 
 		if(words.Length==2)
 		{
@@ -600,7 +600,7 @@ public class MenuMain : MonoBehaviour
     private static string LeggiString(string filename)
     {
         TextAsset res = Resources.Load<TextAsset>(filename);
-        if ((UnityEngine.Object)res != (UnityEngine.Object)null)
+        if (res != null)
         {
             return res.text;
         }

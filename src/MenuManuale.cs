@@ -349,7 +349,7 @@ public class MenuManuale : MonoBehaviour
             var eventDel = new EventDelegate(this.gameObject.GetComponent<MenuManuale>(),"CaricaElenco");
             eventDel.parameters[0].obj = obj;
             EventDelegate.Set(obj.transform.FindChild("Button").GetComponent<UIButton>().onClick, eventDel);
-            obj.transform.GetChild(0).GetChild(0).GetComponent<UITexture>().mainTexture = x.transform.transform.GetChild(0).GetChild(0).GetComponent<UITexture>().mainTexture;
+            obj.transform.GetChild(0).GetChild(0).GetComponent<UITexture>().mainTexture = x.transform.GetChild(0).GetChild(0).GetComponent<UITexture>().mainTexture;
             // With a single chapter, its entry list is opened right away on top of this window.
             if (elenco.Count == 1)
             {
@@ -518,7 +518,7 @@ public class MenuManuale : MonoBehaviour
                 }
                 else
                 {
-                    ss = det.sn1.ToString();
+                    ss = det.sn1;
                 }
                 var tex = (Texture2D)Resources.Load("Img/Quiz/img" + ss, typeof(Texture2D));
                 Foto.transform.GetChild(0).GetComponent<UITexture>().mainTexture = tex;
@@ -548,7 +548,7 @@ public class MenuManuale : MonoBehaviour
                 }
                 else
                 {
-                    ss = det.sn2.ToString();
+                    ss = det.sn2;
                 }
                 var tex = (Texture2D)Resources.Load("Img/Quiz/img" + ss, typeof(Texture2D));
                 Foto.transform.GetChild(2).GetComponent<UITexture>().mainTexture = tex;
@@ -570,7 +570,7 @@ public class MenuManuale : MonoBehaviour
                 }
                 else
                 {
-                    ss = det.sn3.ToString();
+                    ss = det.sn3;
                 }
                 var tex = (Texture2D)Resources.Load("Img/Quiz/img" + ss, typeof(Texture2D));
                 Foto.transform.GetChild(3).GetComponent<UITexture>().mainTexture = tex;
@@ -592,7 +592,7 @@ public class MenuManuale : MonoBehaviour
                 }
                 else
                 {
-                    ss = det.sn4.ToString();
+                    ss = det.sn4;
                 }
                 var tex = (Texture2D)Resources.Load("Img/Quiz/img" + ss, typeof(Texture2D));
                 Foto.transform.GetChild(4).GetComponent<UITexture>().mainTexture = tex;
@@ -614,7 +614,7 @@ public class MenuManuale : MonoBehaviour
                 }
                 else
                 {
-                    ss = det.sn5.ToString();
+                    ss = det.sn5;
                 }
                 var tex = (Texture2D)Resources.Load("Img/Quiz/img" + ss, typeof(Texture2D));
                 Foto.transform.GetChild(5).GetComponent<UITexture>().mainTexture = tex;

@@ -14,7 +14,7 @@ public class SplashScreen : MonoBehaviour {
 	void Start () {
 		Asource=GetComponent<AudioSource>();
 		Texture2D tTexture = Resources.Load ("Personalizzazione/Logo", typeof(Texture2D)) as Texture2D;
-		Logo.GetComponent<UITexture> ().mainTexture = tTexture as Texture;
+		Logo.GetComponent<UITexture> ().mainTexture = tTexture;
 		// The logo is forced to 392x330 NGUI pixels whatever size the loaded texture is.
 		Logo.GetComponent<UITexture> ().width=392;
 		Logo.GetComponent<UITexture> ().height=330;

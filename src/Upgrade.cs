@@ -126,7 +126,7 @@ public class Upgrade : MonoBehaviour
                     {
                         if (www.error != null)
                         {
-                            Presenta.GetComponent<UILabel>().text = www.error.ToString();
+                            Presenta.GetComponent<UILabel>().text = www.error;
                         }
                         else
                         {
@@ -170,7 +170,7 @@ public class Upgrade : MonoBehaviour
         string fileStile = "Personalizzazione/Stile";
         string contenutoStile = LeggiString(fileStile);
 
-        var Stile = contenutoStile.Split(char.Parse(";"));
+        var Stile = contenutoStile.Split(';');
 
         if (Stile.Length > 0)
             GlobalGen.instance.StileSfondo = Convert.ToInt16(Stile[0]);
@@ -187,7 +187,7 @@ public class Upgrade : MonoBehaviour
         string filePersonalizzazione = "Personalizzazione/Personalizzazione";
         string contenutoPersonalizzazione = LeggiString(filePersonalizzazione);
 
-        var Personalizzazione = contenutoPersonalizzazione.Split(char.Parse(";"));
+        var Personalizzazione = contenutoPersonalizzazione.Split(';');
 
         if (Personalizzazione.Length > 0)
         {
