@@ -217,7 +217,7 @@ public class MenuManuale : MonoBehaviour
             if (GlobalGen.instance.AdMobAttivo == true)
             {
 
-                TalroDor.Ads.Singleton<TalroDor.Ads.AdsManager>.instance.ShowBanner();
+                TalroDor.Ads.AdsManager.instance.ShowBanner();
             }
         }
 
@@ -235,7 +235,7 @@ public class MenuManuale : MonoBehaviour
         {
             if (GlobalGen.instance.AdMobAttivo == true)
             {
-                TalroDor.Ads.Singleton<TalroDor.Ads.AdsManager>.instance.HideBanner();
+                TalroDor.Ads.AdsManager.instance.HideBanner();
             }
         }
         Application.LoadLevel("Main");
@@ -460,10 +460,10 @@ public class MenuManuale : MonoBehaviour
                 {
                     if (GlobalGen.instance.TipoPub_AND == 1)
                     {
-                        if (TalroDor.Ads.Singleton<TalroDor.Ads.AdsManager>.instance.IsReadyInterstitial() == true)
+                        if (TalroDor.Ads.AdsManager.instance.IsReadyInterstitial() == true)
                         {
 
-                            TalroDor.Ads.Singleton<TalroDor.Ads.AdsManager>.instance.ShowInterstitial();
+                            TalroDor.Ads.AdsManager.instance.ShowInterstitial();
 
                             PlayerPrefs.SetInt("ManualeVisto", 0);
                             print("Interstitial mostrato");
@@ -475,10 +475,10 @@ public class MenuManuale : MonoBehaviour
                     }
                     else if (GlobalGen.instance.TipoPub_AND == 2)
                     {
-                        if (TalroDor.Ads.Singleton<TalroDor.Ads.AdsManager>.instance.IsReadyVideoAds() == true)
+                        if (TalroDor.Ads.AdsManager.instance.IsReadyVideoAds() == true)
                         {
 
-                            TalroDor.Ads.Singleton<TalroDor.Ads.AdsManager>.instance.ShowVideoAds();
+                            TalroDor.Ads.AdsManager.instance.ShowVideoAds();
 
                             PlayerPrefs.SetInt("ManualeVisto", 0);
                             print("video mostrato");
