@@ -184,7 +184,6 @@ public class MenuMain : MonoBehaviour
 			TestoTelefono.GetComponent<UILabel>().text = words[1];
 			ConTelefono = words[0];
 		}
-		words.Initialize();
 		txt = LeggiString("Personalizzazione/Email");
 		words = txt.Split(delimiter);
 		if(words.Length==2)
@@ -192,7 +191,6 @@ public class MenuMain : MonoBehaviour
 			TestoEmail.GetComponent<UILabel>().text = words[1];
 			ConEmail = words[0];
 		}
-		words.Initialize();
 		txt = LeggiString("Personalizzazione/Facebook");
 		words = txt.Split(delimiter);
 		if(words.Length==2)
@@ -200,7 +198,6 @@ public class MenuMain : MonoBehaviour
 			TestoFacebook.GetComponent<UILabel>().text = words[1];
 			ConFacebook = words[0];
 		}
-		words.Initialize();
 		txt = LeggiString("Personalizzazione/Web");
 		words = txt.Split(delimiter);
 		if(words.Length==2)
@@ -209,7 +206,6 @@ public class MenuMain : MonoBehaviour
 			ConWeb = words[0];
 		}
 		
-		words.Initialize();
 		txt = LeggiString("Personalizzazione/TitoliImmagini");
 		words = txt.Split(delimiter);
 		if(words.Length>0)

@@ -238,8 +238,8 @@ public class MenuQuiz : MonoBehaviour {
 				System.DateTime oldDate = System.DateTime.FromBinary(temp);	
 				if (Ora.Subtract(oldDate).TotalHours < 1) 
 				{
-					LoginEmail.GetComponent<UIInput>().value = PlayerPrefs.GetString("UltimaLoginUser");;
-					LoginPassword.GetComponent<UIInput>().value = PlayerPrefs.GetString("UltimaLoginPwd");;
+					LoginEmail.GetComponent<UIInput>().value = PlayerPrefs.GetString("UltimaLoginUser");
+					LoginPassword.GetComponent<UIInput>().value = PlayerPrefs.GetString("UltimaLoginPwd");
 				}
 			}
 			NGUITools.SetActive(WindowLogin,true);
@@ -422,7 +422,7 @@ public class MenuQuiz : MonoBehaviour {
 	{
 		if (animatorWindowsMsgBox)
 			animatorWindowsMsgBox.SetTrigger(chiudiHash);
-		StartCoroutine(ChiudeFinestraMsgBox());;
+		StartCoroutine(ChiudeFinestraMsgBox());
 	}
 
 

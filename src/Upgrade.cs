@@ -150,7 +150,7 @@ public class Upgrade : MonoBehaviour
 
         LeggePersonalizzazione();
 
-        Basedati ds = new Basedati("basedati.db");
+        new Basedati("basedati.db");
     }
 
     private static string LeggiString(string filename)
