@@ -20,12 +20,9 @@ public static class NGUITools
 		return go;
 	}
 
-	// The object leaves its parent at once, so that the parent's children no longer count it.
-	public static void Destroy(Object obj)
-	{
-		if (obj is GameObject go) go.transform.parent = null;
-		Object.Destroy(obj);
-	}
+	// The engine stand-in destroys at once and takes the object from its parent, so the parent's children no longer
+	// count it.
+	public static void Destroy(Object obj) { Object.Destroy(obj); }
 }
 
 // A method of a script to call on a click, with the values of its parameters.
